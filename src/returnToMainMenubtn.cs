@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class returnToMainMenubtn : MonoBehaviour
+{
+	public void onButtonClicked()
+	{
+		SceneManager.LoadSceneAsync(0);
+	}
+
+    public void btnDonate_Clicked()
+    {
+
+        System.Diagnostics.Process.Start("www.donate.example/gamemaker");
+
+    }
+
+    /// <summary>
+    /// Frees and shows the cursor, which gameplay scenes lock, so the menu buttons work.
+    /// </summary>
+    private void Start()
+    {
+        Cursor.lockState = CursorLockMode.None;
+        Cursor.visible = true;
+    }
+}
