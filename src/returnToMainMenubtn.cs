@@ -11,7 +11,7 @@ public class returnToMainMenubtn : MonoBehaviour
     public void btnDonate_Clicked()
     {
 
-        System.Diagnostics.Process.Start("www.donate.example/gamemaker");
+        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("www.donate.example/gamemaker") { UseShellExecute = true });
 
     }
 

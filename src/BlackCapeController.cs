@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BlackCapeController : MonoBehaviour
+{
+    public bool crossSeq;
+}

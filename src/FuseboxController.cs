@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FuseboxController : MonoBehaviour
+{
+    public bool _isOn;
+}
