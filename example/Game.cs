@@ -56,7 +56,7 @@ public class Game
         }
         var inventoryUI = Obj("InventoryUI", house, false);
         var inventory = fps.AddComponent<playerInventory>()
-            .Set("itemsHolder", itemsHolder).Set("inventoryUI", inventoryUI).Set("fpsController", fps).Set("fpsHolder", holder)
+            .Set("inventoryUI", inventoryUI).Set("fpsController", fps).Set("fpsHolder", holder)
             .Set("spotLight", Obj("SpotLight", fps, false)).Set("flashlightSound", Sound(Obj("Flashlight", fps), "FlashlightClick"))
             .Set("txtInfo", Obj("InfoText", inventoryUI).AddComponent<TextMeshProUGUI>()).Set("itemsScriptController", itemsHolder);
         Obj("PauseMenu", house).AddComponent<PauseMenu>().Set("pauseMenuUI", Obj("PauseMenuUI", house, false));
