@@ -245,8 +245,7 @@ public class playerInventory : MonoBehaviour
         }
     }
     /// <summary>
-    /// This hides the held models and resets the info text, but leaves itemInHand and _itemInHand
-    /// unchanged.
+    /// This hides the held models, empties the hand and resets the info text.
     /// </summary>
     public void bareHandsItem_Clicked()
     {
@@ -259,6 +258,8 @@ public class playerInventory : MonoBehaviour
 
             }
         }
+        itemInHand = "";
+        _itemInHand = itemInHand;
         txtInfo.text = "Empty";
     }
 }

@@ -95,6 +95,9 @@ public class JobTests
         game.Run("button cross");
         Assert.Contains("NoTapePrompt shown", game.Run("look Wires 1"));
         Assert.Equal(new[] { "Wires plays NeedTape", "NoTapePrompt hidden" }, game.Run("press E"));
+        game.Run("button tape");
+        game.Run("button hands");
+        Assert.Contains("Wires plays NeedTape", game.Run("press E"));
     }
 
     [Fact]
@@ -132,7 +135,7 @@ public class JobTests
         var game = InHouse();
         Assert.Equal(new[] { "CrossModel shown", "InfoText text: A wooden cross", "ItemsHolder plays Cross pick-up", "in hand: Cross", "black cape's cross sequence: True" },
             game.Run("button cross"));
-        Assert.Equal(new[] { "CrossModel hidden", "InfoText text: Empty" }, game.Run("button hands"));
+        Assert.Equal(new[] { "CrossModel hidden", "InfoText text: Empty", "in hand: " }, game.Run("button hands"));
     }
 
     [Fact]
